@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+using System;
+using System.Collections.Generic;
+
+[System.Serializable]
+public class IAS_Grouping
+{
+	private List<string> _SlotIDs = new List<string>();
+	public List<string> SlotIDs {
+		get { return _SlotIDs; }
+		set { _SlotIDs = value; }
+	}
+
+	public int ScreenID {
+		get; set;
+	}
+}
