@@ -34,7 +34,7 @@ while (true) {
 	case "ok": scene.noSpinsMenu.SetActive (false); break;
 	case "pause": Player.Pause (true); break;
 	case "resume": Player.Pause (false); break;
-	case "wait": waitUntil = now + double.Parse (words [1]); break;
+	case "wait" when words.Length > 1 && double.TryParse (words [1], out var seconds): waitUntil = now + seconds; break;
 	case "quit": return;
 	default: Console.WriteLine ("commands: play, back, claim, spin, video, ok, pause, resume, wait N, quit"); continue;
 	}
