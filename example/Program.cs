@@ -20,8 +20,9 @@ while (true) {
 	var now = clock.Elapsed.TotalSeconds;
 	Player.Frame ((float)(now - last));
 	last = now;
-	if (scene.ToString () != shown)
-		Console.WriteLine (shown = scene.ToString ());
+	var screen = scene.ToString ();
+	if (screen != shown)
+		Console.WriteLine (shown = screen);
 	if (now < waitUntil || !input.TryTake (out var command))
 		continue;
 	var words = command.Split (' ', StringSplitOptions.RemoveEmptyEntries);
