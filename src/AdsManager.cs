@@ -315,7 +315,7 @@ public class AdsManager : MonoBehaviour {
 		switch (adType)
 		{
 		case AdRewarded.Unity:
-			result = Advertisement.IsReady();
+			result = Advertisement.IsReady(placementId);
 			break;
 		case AdRewarded.AdColony:
 			result = _adReward != null ? true : false;

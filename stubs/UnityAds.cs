@@ -1,5 +1,6 @@
-// Stand-in for the Unity Ads SDK (UnityEngine.Advertisements): ready once initialized unless noFill is set; every ad plays to the end.
+// Stand-in for the Unity Ads SDK (UnityEngine.Advertisements): each placement is ready once initialized unless noFill holds it; an ad that is ready plays to the end, any other fails.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements {
 
@@ -10,7 +11,7 @@ namespace UnityEngine.Advertisements {
 	}
 
 	public static class Advertisement {
-		public static bool noFill;
+		public static HashSet<string> noFill = new HashSet<string> ();
 		static bool initialized;
 
 		public static bool isSupported => true;
@@ -19,12 +20,13 @@ namespace UnityEngine.Advertisements {
 			initialized = true;
 		}
 
-		public static bool IsReady () {
-			return initialized && !noFill;
+		public static bool IsReady (string placementId = "video") {
+			return initialized && !noFill.Contains (placementId);
 		}
 
 		public static void Show (string placementId, ShowOptions options) {
-			Player.Later (() => options.resultCallback?.Invoke (ShowResult.Finished));
+			var result = IsReady (placementId) ? ShowResult.Finished : ShowResult.Failed;
+			Player.Later (() => options.resultCallback?.Invoke (result));
 		}
 	}
 }

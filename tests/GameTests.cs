@@ -15,7 +15,8 @@ public class GameTests {
 	Scene scene;
 
 	void Load (int spins, int bitcoins = 0, int secondsAgo = 0) {
-		Advertisement.noFill = Ads.noFill = AppLovin.noFill = false;
+		Advertisement.noFill.Clear ();
+		Ads.noFill = AppLovin.noFill = false;
 		Ads.OnConfigurationCompleted = null;
 		Ads.OnRequestInterstitial = null;
 		Ads.OnRewardGranted = null;
@@ -122,7 +123,7 @@ public class GameTests {
 	[Fact]
 	public void AdColonyPaysWhenUnityAdsHasNoFill () {
 		Load (5);
-		Advertisement.noFill = true;
+		Advertisement.noFill.Add ("rewardedVideo");
 		Wait (0.2f);
 		AdsManager.Instance.PlayVideoOffer ();
 		Wait (0.1f);
@@ -133,7 +134,8 @@ public class GameTests {
 	[Fact]
 	public void AppLovinRewardEventPays () {
 		Load (5);
-		Advertisement.noFill = Ads.noFill = true;
+		Advertisement.noFill.Add ("rewardedVideo");
+		Ads.noFill = true;
 		Wait (0.1f);
 		AdsManager.Instance.PlayVideoOffer ();
 		Wait (0.1f);
