@@ -151,14 +151,14 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void ShowPopup(string mainText, string btnText, string goUrl) {
-		popup.mainText.text = RemoveKavichki (mainText);
-		popup.btnText.text = RemoveKavichki (btnText);
-		popup.goUrl = RemoveKavichki (goUrl);
+		popup.mainText.text = RemoveQuotes (mainText);
+		popup.btnText.text = RemoveQuotes (btnText);
+		popup.goUrl = RemoveQuotes (goUrl);
 
 		popup.gameObject.SetActive (true);
 	}
 
-	private string RemoveKavichki(string a) {
+	private string RemoveQuotes(string a) {
 		return a.Replace ("\"", string.Empty);
 	}
 }
