@@ -83,9 +83,9 @@ public class FreeSpinManager : MonoBehaviour {
 
 	public int CalculateTime()
 	{
-		System.DateTime dt1970 = new System.DateTime(2017, 5, 6);
+		System.DateTime epoch = new System.DateTime(2017, 5, 6);
 		System.DateTime current = DateTime.Now;
-		long ts = current.Ticks - dt1970.Ticks;
+		long ts = current.Ticks - epoch.Ticks;
 		return (int)new TimeSpan (ts).TotalSeconds;
 	}
 
