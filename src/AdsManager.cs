@@ -148,9 +148,8 @@ public class AdsManager : MonoBehaviour {
 
 	public void PlayVideoOffer()
 	{
-		foreach (AdRewarded curr in Enum.GetValues(typeof(AdRewarded)))
+		foreach (AdRewarded adType in Enum.GetValues(typeof(AdRewarded)))
 		{
-			var adType = curr;
 			if (isRewardedReady(adType))
 			{
 				ShowRewardVideoByType(adType);
@@ -161,10 +160,8 @@ public class AdsManager : MonoBehaviour {
 
 	public bool isAdAvailable()
 	{
-		foreach (AdSource curr in Enum.GetValues(typeof(AdSource)))
+		foreach (AdSource adType in Enum.GetValues(typeof(AdSource)))
 		{
-			var adType = curr;
-
 			if (isAdReady(adType))
 			{
 				return true;
@@ -176,10 +173,8 @@ public class AdsManager : MonoBehaviour {
 
 	public void ShowInterstitial()
 	{
-		foreach (AdSource curr in Enum.GetValues(typeof(AdSource)))
+		foreach (AdSource adType in Enum.GetValues(typeof(AdSource)))
 		{
-			var adType = curr;
-
 			if (isAdReady(adType))
 			{
 				ShowAd(adType);
@@ -256,7 +251,7 @@ public class AdsManager : MonoBehaviour {
 			result = Advertisement.IsReady();
 			break;
 		case AdSource.AdColony:
-			result = _ad != null ? true : false;
+			result = _ad != null;
 			break;
 		default:
 			result = false;
@@ -296,9 +291,8 @@ public class AdsManager : MonoBehaviour {
 
 	bool isReward()
 	{
-		foreach (AdRewarded curr in Enum.GetValues(typeof(AdRewarded)))
+		foreach (AdRewarded adType in Enum.GetValues(typeof(AdRewarded)))
 		{
-			var adType = curr;
 			if (isRewardedReady(adType))
 			{
 				return true;
@@ -318,7 +312,7 @@ public class AdsManager : MonoBehaviour {
 			result = Advertisement.IsReady(placementId);
 			break;
 		case AdRewarded.AdColony:
-			result = _adReward != null ? true : false;
+			result = _adReward != null;
 			break;
 		case AdRewarded.AppLovin:
 			if (!AppLovin.IsIncentInterstitialReady())
