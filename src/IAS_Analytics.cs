@@ -5,53 +5,53 @@ using System;
 
 public class IAS_Analytics
 {
-	string SWH;
-	string DID;
-	string PID;
-	string BID;
-	string AVR;
-	string SLA;
+	string screenResolution;
+	string deviceId;
+	string trackingId;
+	string bundleId;
+	string appVersion;
+	string language;
 
 	public IAS_Analytics()
 	{
 		UnityEngine.Random.InitState ((int)System.DateTime.Now.Ticks);
 
 		if (!UnityEngine.PlayerPrefs.HasKey ("DeviceID")) {
-			DID = UnityEngine.Random.Range (int.MinValue, int.MaxValue).ToString ();
-			PlayerPrefs.SetString ("DeviceID", DID);
+			deviceId = UnityEngine.Random.Range (int.MinValue, int.MaxValue).ToString ();
+			PlayerPrefs.SetString ("DeviceID", deviceId);
 		} else {
-			DID = WWW.EscapeURL (PlayerPrefs.GetString ("DeviceID", string.Empty));
+			deviceId = WWW.EscapeURL (PlayerPrefs.GetString ("DeviceID", string.Empty));
 		}
 
-		SWH = Screen.width + "x" + Screen.height;
+		screenResolution = Screen.width + "x" + Screen.height;
 
-		PID = WWW.EscapeURL ("UA-TRACKING-ID");
-		BID = WWW.EscapeURL (IAS_Manager.Instance.BundleID);
-		AVR = WWW.EscapeURL (IAS_Manager.Instance.AppVersion);
+		trackingId = WWW.EscapeURL ("UA-TRACKING-ID");
+		bundleId = WWW.EscapeURL (IAS_Manager.Instance.BundleID);
+		appVersion = WWW.EscapeURL (IAS_Manager.Instance.AppVersion);
 
-		SLA = Application.systemLanguage.ToString ().ToLower ();
+		language = Application.systemLanguage.ToString ().ToLower ();
 	}
 
-	public void LogEvent(string C, string A, string L = null, int V = 0)
+	public void LogEvent(string category, string action, string label = null, int value = 0)
 	{
-		C = WWW.EscapeURL (C);
-		A = WWW.EscapeURL (A);
-		L = WWW.EscapeURL (L);
+		category = WWW.EscapeURL (category);
+		action = WWW.EscapeURL (action);
+		label = WWW.EscapeURL (label);
 
-		string url = "http://www.google-analytics.com/collect?v=1&ul=" + SLA + "&t=event" +
-			"&sr=" + SWH + "&an=" + BID + "&tid=" + PID + "&aid=" + BID +
-			"&cid=" + DID + "&av=" + AVR + "&ec=" + C + "&ea=" + A + "&ev=" + V + "&el=" + L;
+		string url = "http://www.google-analytics.com/collect?v=1&ul=" + language + "&t=event" +
+			"&sr=" + screenResolution + "&an=" + bundleId + "&tid=" + trackingId + "&aid=" + bundleId +
+			"&cid=" + deviceId + "&av=" + appVersion + "&ec=" + category + "&ea=" + action + "&ev=" + value + "&el=" + label;
 
 		IAS_Manager.Instance.ProcessRequest (url);
 	}
 
-	public void LogError(string D, bool F = false)
+	public void LogError(string description, bool fatal = false)
 	{
-		D = WWW.EscapeURL (D);
+		description = WWW.EscapeURL (description);
 
-		string url = "http://www.google-analytics.com/collect?v=1&ul=" + SLA + "&t=exception" +
-			"&sr=" + SWH + "&an=" + BID + "&tid=" + PID + "&aid=" + BID +
-			"&cid=" + DID + "&av=" + AVR + "&exd=" + D + "&exf=" + ((F == true) ? 1 : 0);
+		string url = "http://www.google-analytics.com/collect?v=1&ul=" + language + "&t=exception" +
+			"&sr=" + screenResolution + "&an=" + bundleId + "&tid=" + trackingId + "&aid=" + bundleId +
+			"&cid=" + deviceId + "&av=" + appVersion + "&exd=" + description + "&exf=" + (fatal ? 1 : 0);
 
 		IAS_Manager.Instance.ProcessRequest (url);
 	}
